@@ -1303,6 +1303,16 @@ namespace evleVex
 
             return stringCSV;
         }
+
+        /// <summary>
+        /// Returns true when the list holds at least one item and all of its items are equal.
+        /// </summary>
+        /// <param name="list"></param>
+        /// <returns></returns>
+        public static bool AreAllSame<T>(this IEnumerable<T> list)
+        {
+            return list.Any() && list.Distinct().Count() == 1;
+        }
         #endregion
 
         #region geometry

@@ -13,7 +13,7 @@ namespace ViewRenumbering.Updates
 {
     public static class CheckForUpdates
     {
-        public const string DownloadUpdatesURL = "https://downloads.example/view-renumbering/releases";
+        public static string DownloadUpdatesURL => Environment.GetEnvironmentVariable("VIEW_RENUMBERING_RELEASES_URL") ?? "https://downloads.example/view-renumbering/releases";
 
         /// <summary>
         /// Each read of the getter makes a fresh web request. The setter assigns the property to

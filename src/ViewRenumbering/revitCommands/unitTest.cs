@@ -5,6 +5,7 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using System.IO;
 using evleVex.revit.unitTest;
+using evleVex.revit;
 using View = Autodesk.Revit.DB.View;
 
 namespace ViewRenumbering.revitCommands
