@@ -136,14 +136,14 @@ namespace ViewRenumbering
                     MainContent = "The selected view has not been placed on a sheet, and therefore has no detail number." + evolve.doubleLineBreak();
                     MainContent += "Please select only views which are placed on a sheet.";
                     View invalidView = doc.GetElement(invalidUserSelection.First()) as View;
-                    expandedContent += $"Selected View: {invalidView.get_Parameter(BuiltInParameter.VIEW_NAME)} (ID: {invalidView.Id})";
+                    expandedContent += $"Selected View: {invalidView.get_Parameter(BuiltInParameter.VIEW_NAME).AsString()} (ID: {invalidView.Id})";
                     break;
                 case renumberDetailViewUserSelectionError.selectedViewTypeNotSupported:
                     dialogBoxTitle += "Selected View Type is not Supported";
                     View selectedView = doc.GetElement(invalidUserSelection.First()) as View;
                     MainContent += $"The selected view type ({selectedView.ViewType}) cannot be re-numbered by this addin." + evolve.doubleLineBreak();
                     MainContent += "Please select only views that can have a 'Detail Number' parameter.";
-                    expandedContent += $"Selected View: {selectedView.get_Parameter(BuiltInParameter.VIEW_NAME)} (ID: {selectedView.Id})";
+                    expandedContent += $"Selected View: {selectedView.get_Parameter(BuiltInParameter.VIEW_NAME).AsString()} (ID: {selectedView.Id})";
                     break;
             }
 

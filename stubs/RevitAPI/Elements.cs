@@ -114,8 +114,6 @@ namespace Autodesk.Revit.DB
             write(value);
             return true;
         }
-
-        public override string ToString() => Definition.Name;
     }
 
     public class ParameterSet : IEnumerable

@@ -243,7 +243,7 @@ namespace Autodesk.Revit.UI
         public UIDocument OpenAndActivateDocument(string modelPath)
         {
             if (!File.Exists(modelPath))
-                modelPath = Path.Combine(Path.GetDirectoryName(typeof(UIApplication).Assembly.Location), "models", modelPath.Split('\\', '/').Last());
+                modelPath = Path.Combine(Path.GetDirectoryName(new Uri(typeof(UIApplication).Assembly.CodeBase).LocalPath), "models", modelPath.Split('\\', '/').Last());
             string fullPath = Path.GetFullPath(modelPath);
             Document document = Application.Documents.FirstOrDefault(d => d.PathName == fullPath);
             if (document == null)
@@ -252,7 +252,8 @@ namespace Autodesk.Revit.UI
                 Application.Documents.Add(document);
             }
             View previous = ActiveUIDocument?.ActiveView;
-            ActiveUIDocument = new UIDocument(this, document);
+            if (ActiveUIDocument?.Document != document)
+                ActiveUIDocument = new UIDocument(this, document);
             Application.RaiseViewActivated(this, document.ActiveView, previous);
             return ActiveUIDocument;
         }

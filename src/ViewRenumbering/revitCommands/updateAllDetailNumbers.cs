@@ -61,9 +61,7 @@ namespace ViewRenumbering.revitCommands
 
 
       //Window to get starting number
-      ViewRenumbering.userControls.uiWindow_renmuberAllViewsUI_view uiWindow = new ViewRenumbering.userControls.uiWindow_renmuberAllViewsUI_view("RalveZo - Re-Number Views: Enter Starting Detail Number", sheet);
-      uiWindow.ShowDialog();
-      ViewRenumbering.userControls.uiWindow_renmuberAllViewsUI_viewModel uiWindowViewModel = uiWindow.DataContext as ViewRenumbering.userControls.uiWindow_renmuberAllViewsUI_viewModel;
+      ViewRenumbering.userControls.uiWindow_renmuberAllViewsUI_viewModel uiWindowViewModel = showStartingDetailNumberWindow(sheet);
       if (uiWindowViewModel.DialogResult != true)
       {
         return Result.Cancelled;
@@ -101,6 +99,18 @@ namespace ViewRenumbering.revitCommands
       }
 
       return Result.Succeeded;
+    }
+
+    /// <summary>
+    /// The window stays out of Execute, so that where WPF's types cannot load (Mono) Execute still
+    /// runs up to the point where the window opens.
+    /// </summary>
+    private static ViewRenumbering.userControls.uiWindow_renmuberAllViewsUI_viewModel showStartingDetailNumberWindow(ViewSheet sheet)
+    {
+      ViewRenumbering.userControls.uiWindow_renmuberAllViewsUI_view uiWindow = new ViewRenumbering.userControls.uiWindow_renmuberAllViewsUI_view("RalveZo - Re-Number Views: Enter Starting Detail Number", sheet);
+      uiWindow.ShowDialog();
+      ViewRenumbering.userControls.uiWindow_renmuberAllViewsUI_viewModel uiWindowViewModel = uiWindow.DataContext as ViewRenumbering.userControls.uiWindow_renmuberAllViewsUI_viewModel;
+      return uiWindowViewModel;
     }
 
     public static bool isActiveViewOrUserSelectionValid(View activeView, ICollection<ElementId> userSelection, IEnumerable<ViewSheet> selectedSheets, out renumberDetailViewsUserSelectionError error)

@@ -39,9 +39,7 @@ namespace ViewRenumbering.revitCommands
 
 
       //Window to get new Detail Number
-      ViewRenumbering.userControls.uiWindow_newDetailNumber_view uiWindow = new ViewRenumbering.userControls.uiWindow_newDetailNumber_view("RalveZo - Re-Number Views:  Enter New Detail Number", userSelectedView);
-      uiWindow.ShowDialog();
-      ViewRenumbering.userControls.uiWindow_newDetailNumber_viewModel uiWindowViewModel = uiWindow.DataContext as ViewRenumbering.userControls.uiWindow_newDetailNumber_viewModel;
+      ViewRenumbering.userControls.uiWindow_newDetailNumber_viewModel uiWindowViewModel = showNewDetailNumberWindow(userSelectedView);
       if (uiWindowViewModel.DialogResult != true)
       {
         return Result.Cancelled;
@@ -63,6 +61,18 @@ namespace ViewRenumbering.revitCommands
       tr.Commit();
       
       return Result.Succeeded;
+    }
+
+    /// <summary>
+    /// The window stays out of Execute, so that where WPF's types cannot load (Mono) Execute still
+    /// runs up to the point where the window opens.
+    /// </summary>
+    private static ViewRenumbering.userControls.uiWindow_newDetailNumber_viewModel showNewDetailNumberWindow(View userSelectedView)
+    {
+      ViewRenumbering.userControls.uiWindow_newDetailNumber_view uiWindow = new ViewRenumbering.userControls.uiWindow_newDetailNumber_view("RalveZo - Re-Number Views:  Enter New Detail Number", userSelectedView);
+      uiWindow.ShowDialog();
+      ViewRenumbering.userControls.uiWindow_newDetailNumber_viewModel uiWindowViewModel = uiWindow.DataContext as ViewRenumbering.userControls.uiWindow_newDetailNumber_viewModel;
+      return uiWindowViewModel;
     }
 
     /// <summary>
