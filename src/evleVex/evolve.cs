@@ -1607,9 +1607,8 @@ namespace evleVex
                 throw new ArgumentException("Line must be in the XY plane (Z=0)", "line");
             }
 
-            // The test checks equal Y, so this actually returns true for lines parallel to X. The
-            // horizontal test below compares X. Both use a tolerance of 1e-6.
-            return isAlmostEqual(line.GetEndPoint(0).Y, line.GetEndPoint(1).Y);
+            // A vertical line keeps the same X at both ends. Both tests use a tolerance of 1e-6.
+            return isAlmostEqual(line.GetEndPoint(0).X, line.GetEndPoint(1).X);
         }
 
         /// <summary>
@@ -1629,7 +1628,7 @@ namespace evleVex
                 throw new ArgumentException("Line must be in the XY plane (Z=0)", "line");
             }
 
-            return isAlmostEqual(line.GetEndPoint(0).X, line.GetEndPoint(1).X);
+            return isAlmostEqual(line.GetEndPoint(0).Y, line.GetEndPoint(1).Y);
         }
 
         /// <summary>
