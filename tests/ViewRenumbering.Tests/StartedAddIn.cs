@@ -13,9 +13,10 @@ using Xunit;
 namespace ViewRenumbering.Tests
 {
     /// <summary>
-    /// The add-in started as Revit starts it, with the model open. Under Mono, OnStartup stops at its
-    /// scan of the assembly's types (the WPF windows' base types cannot load here) before Startup
-    /// runs, so this runs what OnStartup runs after the scan: Startup, then OnViewActivated attached.
+    /// The add-in started as Revit starts it, with the model open. Under Mono, the first OnStartup in
+    /// a process stops at its scan of the assembly's types (the WPF windows' base types cannot load
+    /// here) before Startup runs; then this runs what OnStartup runs after the scan: Startup, then
+    /// OnViewActivated attached. Later scans in the process pass.
     /// </summary>
     public class StartedAddIn : revitApp
     {
@@ -33,9 +34,12 @@ namespace ViewRenumbering.Tests
             Environment.SetEnvironmentVariable("VIEW_RENUMBERING_RELEASES_URL", "http://127.0.0.1:9/");
             Application application = new Application();
             UIControlledApplication = new UIControlledApplication(application);
-            OnStartup(UIControlledApplication);
-            StartupResult = Startup();
-            uiControlledApplication.ViewActivated += OnViewActivated;
+            StartupResult = OnStartup(UIControlledApplication);
+            if (StartupResult == Result.Failed)
+            {
+                StartupResult = Startup();
+                uiControlledApplication.ViewActivated += OnViewActivated;
+            }
             UIApplication = new UIApplication(application);
             if (openModel)
                 UIApplication.OpenAndActivateDocument(ModelFile);
