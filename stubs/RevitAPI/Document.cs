@@ -164,12 +164,6 @@ namespace Autodesk.Revit.DB
             this.document = document;
         }
 
-        public Transaction(Document document, string name) : this(document)
-        {
-        }
-
-        public TransactionStatus Start() => Start(null);
-
         public TransactionStatus Start(string transactionName)
         {
             if (status == TransactionStatus.Started || document.IsModifiable)
@@ -189,8 +183,6 @@ namespace Autodesk.Revit.DB
         }
 
         public bool HasStarted() => status != TransactionStatus.Uninitialized;
-
-        public bool HasEnded() => status == TransactionStatus.Committed || status == TransactionStatus.RolledBack;
 
         private TransactionStatus End(TransactionStatus endStatus)
         {
@@ -217,12 +209,6 @@ namespace Autodesk.Revit.DB
         {
             this.document = document;
         }
-
-        public TransactionGroup(Document document, string name) : this(document)
-        {
-        }
-
-        public TransactionStatus Start() => Start(null);
 
         public TransactionStatus Start(string transactionName)
         {

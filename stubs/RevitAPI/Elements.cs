@@ -141,8 +141,6 @@ namespace Autodesk.Revit.DB
 
         public Parameter this[string name] => parameters[name];
 
-        public bool Contains(string name) => parameters.ContainsKey(name);
-
         public IEnumerator GetEnumerator() => parameters.Values.GetEnumerator();
     }
 

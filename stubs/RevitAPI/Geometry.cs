@@ -37,7 +37,6 @@ namespace Autodesk.Revit.DB
         public static XYZ operator *(double d, XYZ a) => a.Multiply(d);
         public static XYZ operator /(XYZ a, double d) => a.Divide(d);
 
-        public XYZ Add(XYZ b) => this + b;
         public XYZ Subtract(XYZ b) => this - b;
         public XYZ Multiply(double d) => new XYZ(X * d, Y * d, Z * d);
         public XYZ Divide(double d) => new XYZ(X / d, Y / d, Z / d);
@@ -46,7 +45,6 @@ namespace Autodesk.Revit.DB
         public XYZ CrossProduct(XYZ b) => new XYZ(Y * b.Z - Z * b.Y, Z * b.X - X * b.Z, X * b.Y - Y * b.X);
         public double GetLength() => Math.Sqrt(DotProduct(this));
         public double DistanceTo(XYZ b) => (this - b).GetLength();
-        public bool IsZeroLength() => GetLength() < 1e-9;
 
         public XYZ Normalize()
         {
@@ -105,16 +103,12 @@ namespace Autodesk.Revit.DB
     public class IntersectionResult
     {
         public XYZ XYZPoint { get; set; }
-        public UV UVPoint { get; set; }
-        public double Distance { get; set; }
     }
 
     public class IntersectionResultArray : IEnumerable
     {
         private readonly List<IntersectionResult> results = new List<IntersectionResult>();
 
-        public int Size => results.Count;
-        public bool IsEmpty => results.Count == 0;
         public IntersectionResult this[int index] => results[index];
 
         public void Append(IntersectionResult result) => results.Add(result);
@@ -339,8 +333,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Curve> curves = new List<Curve>();
 
-        public int Size => curves.Count;
-
         public void Append(Curve curve) => curves.Add(curve);
 
         public IEnumerator GetEnumerator() => curves.GetEnumerator();
@@ -366,7 +358,6 @@ namespace Autodesk.Revit.DB
     {
         public XYZ Min { get; set; }
         public XYZ Max { get; set; }
-        public Transform Transform { get; set; } = Transform.Identity;
     }
 
     public class BoundingBoxUV

@@ -50,10 +50,7 @@ namespace Autodesk.Revit.Attributes
     {
         public TransactionAttribute(TransactionMode mode)
         {
-            Mode = mode;
         }
-
-        public TransactionMode Mode { get; }
     }
 }
 
@@ -87,7 +84,6 @@ namespace Autodesk.Revit.UI.Events
 
         public View CurrentActiveView { get; }
         public View PreviousActiveView { get; }
-        public Document Document => CurrentActiveView.Document;
     }
 }
 
