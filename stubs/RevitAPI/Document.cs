@@ -153,23 +153,24 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class Transaction : IDisposable
+    /// <summary>
+    /// What a transaction and a transaction group share: a rollback restores the model as it was
+    /// when they started, and one disposed while still open is rolled back.
+    /// </summary>
+    public abstract class TransactionScope : IDisposable
     {
-        private readonly Document document;
+        protected readonly Document document;
         private Dictionary<Element, JObject> snapshot;
-        private TransactionStatus status = TransactionStatus.Uninitialized;
+        protected TransactionStatus status = TransactionStatus.Uninitialized;
 
-        public Transaction(Document document)
+        protected TransactionScope(Document document)
         {
             this.document = document;
         }
 
-        public TransactionStatus Start(string transactionName)
+        protected TransactionStatus Begin()
         {
-            if (status == TransactionStatus.Started || document.IsModifiable)
-                throw new InvalidOperationException("Starting a new transaction is not permitted: another transaction is open.");
             snapshot = document.TakeSnapshot();
-            document.openTransactions++;
             return status = TransactionStatus.Started;
         }
 
@@ -182,13 +183,10 @@ namespace Autodesk.Revit.DB
             return End(TransactionStatus.RolledBack);
         }
 
-        public bool HasStarted() => status != TransactionStatus.Uninitialized;
-
-        private TransactionStatus End(TransactionStatus endStatus)
+        protected virtual TransactionStatus End(TransactionStatus endStatus)
         {
             if (status != TransactionStatus.Started)
-                throw new InvalidOperationException("The transaction has not been started.");
-            document.openTransactions--;
+                throw new InvalidOperationException("It has not been started.");
             return status = endStatus;
         }
 
@@ -199,51 +197,47 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class TransactionGroup : IDisposable
+    public class Transaction : TransactionScope
     {
-        private readonly Document document;
-        private Dictionary<Element, JObject> snapshot;
-        private TransactionStatus status = TransactionStatus.Uninitialized;
-
-        public TransactionGroup(Document document)
+        public Transaction(Document document) : base(document)
         {
-            this.document = document;
+        }
+
+        public TransactionStatus Start(string transactionName)
+        {
+            if (status == TransactionStatus.Started || document.IsModifiable)
+                throw new InvalidOperationException("Starting a new transaction is not permitted: another transaction is open.");
+            document.openTransactions++;
+            return Begin();
+        }
+
+        public bool HasStarted() => status != TransactionStatus.Uninitialized;
+
+        protected override TransactionStatus End(TransactionStatus endStatus)
+        {
+            TransactionStatus ended = base.End(endStatus);
+            document.openTransactions--;
+            return ended;
+        }
+    }
+
+    public class TransactionGroup : TransactionScope
+    {
+        public TransactionGroup(Document document) : base(document)
+        {
         }
 
         public TransactionStatus Start(string transactionName)
         {
             if (document.IsModifiable)
                 throw new InvalidOperationException("A transaction group cannot start while a transaction is open.");
-            snapshot = document.TakeSnapshot();
-            return status = TransactionStatus.Started;
+            return Begin();
         }
-
-        public TransactionStatus Commit() => End(TransactionStatus.Committed);
 
         /// <summary>
         /// Commits the group's transactions as one undo step.
         /// </summary>
-        public TransactionStatus Assimilate() => End(TransactionStatus.Committed);
-
-        public TransactionStatus RollBack()
-        {
-            if (status == TransactionStatus.Started)
-                document.Restore(snapshot);
-            return End(TransactionStatus.RolledBack);
-        }
-
-        private TransactionStatus End(TransactionStatus endStatus)
-        {
-            if (status != TransactionStatus.Started)
-                throw new InvalidOperationException("The transaction group has not been started.");
-            return status = endStatus;
-        }
-
-        public void Dispose()
-        {
-            if (status == TransactionStatus.Started)
-                RollBack();
-        }
+        public TransactionStatus Assimilate() => Commit();
     }
 
     public class FilteredElementCollector : IEnumerable<Element>
