@@ -162,7 +162,6 @@ namespace Autodesk.Revit.UI
     public class RibbonItem
     {
         public string Name { get; internal set; }
-        public string ItemText { get; set; }
     }
 
     public class PushButton : RibbonItem
@@ -185,7 +184,7 @@ namespace Autodesk.Revit.UI
         public RibbonItem AddItem(RibbonItemData itemData)
         {
             PushButtonData data = (PushButtonData)itemData;
-            PushButton button = new PushButton { Name = data.Name, ItemText = data.Text, AssemblyName = data.AssemblyName, ClassName = data.ClassName };
+            PushButton button = new PushButton { Name = data.Name, AssemblyName = data.AssemblyName, ClassName = data.ClassName };
             items.Add(button);
             return button;
         }
