@@ -13,10 +13,9 @@ using Xunit;
 namespace ViewRenumbering.Tests
 {
     /// <summary>
-    /// The add-in started as Revit starts it, with the model open. Under Mono, the first OnStartup in
-    /// a process stops at its scan of the assembly's types (the WPF windows' base types cannot load
-    /// here) before Startup runs; then this runs what OnStartup runs after the scan: Startup, then
-    /// OnViewActivated attached. Later scans in the process pass.
+    /// The add-in started as Revit starts it, with the model open. Like the launcher, it scans the
+    /// assembly's types once first: Mono's first scan fails on the WPF base types it lacks, and
+    /// OnStartup's own scan then passes.
     /// </summary>
     public class StartedAddIn : revitApp
     {
@@ -34,12 +33,8 @@ namespace ViewRenumbering.Tests
             Environment.SetEnvironmentVariable("VIEW_RENUMBERING_RELEASES_URL", "http://127.0.0.1:9/");
             Application application = new Application();
             UIControlledApplication = new UIControlledApplication(application);
+            try { typeof(revitApp).Assembly.GetTypes(); } catch (ReflectionTypeLoadException) { }
             StartupResult = OnStartup(UIControlledApplication);
-            if (StartupResult == Result.Failed)
-            {
-                StartupResult = Startup();
-                uiControlledApplication.ViewActivated += OnViewActivated;
-            }
             UIApplication = new UIApplication(application);
             if (openModel)
                 UIApplication.OpenAndActivateDocument(ModelFile);
