@@ -138,7 +138,6 @@ namespace Autodesk.Revit.UI
     public class RibbonItemData
     {
         public string Name { get; }
-        public string Text { get; set; }
 
         protected RibbonItemData(string name)
         {
@@ -150,7 +149,6 @@ namespace Autodesk.Revit.UI
     {
         public PushButtonData(string name, string text, string assemblyName, string className) : base(name)
         {
-            Text = text;
             AssemblyName = assemblyName;
             ClassName = className;
         }
