@@ -188,36 +188,40 @@ namespace ViewRenumbering
             using (TransactionGroup tg = new TransactionGroup(doc))
             {
                 tg.Start("Update Detail Numbers");
-                Transaction t1 = new Transaction(doc);
-                t1.Start("Update Detail Numbers");
-                // The range 1,000,000 to 1,000,000,000 keeps the temporary numbers distinct from
-                // each other; count must not exceed the range size or GenerateRandom throws.
-                List<int> randomNumbers = GenerateRandom(sortedViewsTorenumber.Count, 1000000, 1000000000);
-                for (int i = 0; i < sortedViewsTorenumber.Count; i++)
+                using (Transaction t1 = new Transaction(doc))
                 {
-                    sortedViewsTorenumber[i].get_Parameter(BuiltInParameter.VIEWPORT_DETAIL_NUMBER).Set(randomNumbers[i].ToString());
+                    t1.Start("Update Detail Numbers");
+                    // The range 1,000,000 to 1,000,000,000 keeps the temporary numbers distinct from
+                    // each other; count must not exceed the range size or GenerateRandom throws.
+                    List<int> randomNumbers = GenerateRandom(sortedViewsTorenumber.Count, 1000000, 1000000000);
+                    for (int i = 0; i < sortedViewsTorenumber.Count; i++)
+                    {
+                        sortedViewsTorenumber[i].get_Parameter(BuiltInParameter.VIEWPORT_DETAIL_NUMBER).Set(randomNumbers[i].ToString());
+                    }
+                    t1.Commit();
                 }
-                t1.Commit();
 
-                Transaction t = new Transaction(doc);
-                t.Start("Update Detail Numbers");
-                string newDetailNumberString = null;
-                foreach (View viewToRenumber in sortedViewsTorenumber)
+                using (Transaction t = new Transaction(doc))
                 {
-                    // The first view takes startingDetailNumber as given; each later view takes
-                    // the previous number incremented, e.g. "1", "2", "3" in list order.
-                    if (newDetailNumberString == null)
+                    t.Start("Update Detail Numbers");
+                    string newDetailNumberString = null;
+                    foreach (View viewToRenumber in sortedViewsTorenumber)
                     {
-                        newDetailNumberString = startingDetailNumber;
-                    }
-                    else
-                    {
-                        newDetailNumberString = evolve.incrimentAlphanumString(newDetailNumberString);
-                    }
+                        // The first view takes startingDetailNumber as given; each later view takes
+                        // the previous number incremented, e.g. "1", "2", "3" in list order.
+                        if (newDetailNumberString == null)
+                        {
+                            newDetailNumberString = startingDetailNumber;
+                        }
+                        else
+                        {
+                            newDetailNumberString = evolve.incrimentAlphanumString(newDetailNumberString);
+                        }
 
-                    viewToRenumber.get_Parameter(BuiltInParameter.VIEWPORT_DETAIL_NUMBER).Set(newDetailNumberString);
+                        viewToRenumber.get_Parameter(BuiltInParameter.VIEWPORT_DETAIL_NUMBER).Set(newDetailNumberString);
+                    }
+                    t.Commit();
                 }
-                t.Commit();
 
                 tg.Assimilate();
             }

@@ -170,6 +170,8 @@ namespace Autodesk.Revit.DB
 
         protected TransactionStatus Begin()
         {
+            if (document.Application.ReadOnlyCommandRunning)
+                throw new InvalidOperationException("Starting a transaction is not permitted: the command is read-only.");
             snapshot = document.TakeSnapshot();
             return status = TransactionStatus.Started;
         }

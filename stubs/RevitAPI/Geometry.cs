@@ -300,16 +300,17 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>
-        /// The closed rectangle of the given width around a line, lying across the given normal.
+        /// The closed rectangle of the given width around a line, lying across the given normal,
+        /// which must be perpendicular to the line, as Revit requires.
         /// </summary>
         public static CurveLoop CreateViaThicken(Curve pCurve, double thickness, XYZ normal)
         {
             Line line = pCurve as Line;
             if (line == null)
                 throw new ArgumentException("Only lines are thickened here.");
+            if (Math.Abs(normal.Normalize().DotProduct(line.Direction)) > 1e-9)
+                throw new ArgumentException("The curve is not perpendicular to the normal and cannot be thickened.");
             XYZ across = normal.CrossProduct(line.Direction);
-            if (across.GetLength() < 1e-9)
-                throw new ArgumentException("The curve runs along the normal and cannot be thickened.");
             XYZ offset = across.Normalize() * (thickness / 2);
             XYZ p0 = line.GetEndPoint(0);
             XYZ p1 = line.GetEndPoint(1);

@@ -32,6 +32,12 @@ namespace Autodesk.Revit.ApplicationServices
         public List<Document> Documents { get; } = new List<Document>();
         public string SharedParametersFilename { get; set; } = "";
 
+        /// <summary>
+        /// Set by the host while it runs a command whose TransactionAttribute is ReadOnly; as in
+        /// Revit, no transaction or transaction group may start then.
+        /// </summary>
+        public bool ReadOnlyCommandRunning { get; set; }
+
         public DefinitionFile OpenSharedParameterFile() => null;
 
         internal void RaiseViewActivated(UIApplication sender, View current, View previous)
@@ -50,7 +56,10 @@ namespace Autodesk.Revit.Attributes
     {
         public TransactionAttribute(TransactionMode mode)
         {
+            Mode = mode;
         }
+
+        public TransactionMode Mode { get; }
     }
 }
 

@@ -62,6 +62,12 @@ namespace ViewRenumbering.Tests
 
             Assert.Equal(new[] { "2", "3", "4" }, views.Select(DetailNumber));
             Assert.False(addIn.Doc.IsModifiable);
+
+            // "4" is held by a view left out of the list: the set is refused, and every transaction
+            // is closed with the numbers as they were.
+            Assert.Throws<ArgumentException>(() => StaticRefs.updateAllDetailNumbersIncrimentally(addIn.Doc, views.Take(2).ToList(), "4"));
+            Assert.False(addIn.Doc.IsModifiable);
+            Assert.Equal(new[] { "2", "3", "4" }, views.Select(DetailNumber));
         }
 
         [Fact]

@@ -53,7 +53,9 @@ namespace ViewRenumbering.Tests
             IExternalCommand command = (IExternalCommand)Assembly.LoadFrom(button.AssemblyName).CreateInstance(button.ClassName);
             string message = "";
             Result result = default;
+            UIApplication.Application.ReadOnlyCommandRunning = command.GetType().GetCustomAttribute<Autodesk.Revit.Attributes.TransactionAttribute>()?.Mode == Autodesk.Revit.Attributes.TransactionMode.ReadOnly;
             string output = Output.Of(() => result = command.Execute(new ExternalCommandData { Application = UIApplication }, ref message, new ElementSet()));
+            UIApplication.Application.ReadOnlyCommandRunning = false;
             return (result, output);
         }
     }

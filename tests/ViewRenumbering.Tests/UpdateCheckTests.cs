@@ -53,12 +53,14 @@ namespace ViewRenumbering.Tests
         public void IsUpdateAvailable_WhenThePageNamesANewerInstaller_AndSavesTheTimeOfTheCheck()
         {
             UserSettings settings = NewSettings();
-            bool newer = false, same = true;
+            bool newer = false, same = true, twoDigits = false;
 
             WithReleasesPage("<a href=\"ViewRenumbering.9.0.0.0.msi\">ViewRenumbering.9.0.0.0.msi</a>", () => newer = CheckForUpdates.IsUpdateAvailable("1.0.0.0", settings));
+            WithReleasesPage("<a href=\"ViewRenumbering.1.0.0.10.msi\">ViewRenumbering.1.0.0.10.msi</a>", () => twoDigits = CheckForUpdates.IsUpdateAvailable("1.0.0.9", settings));
             WithReleasesPage(File.ReadAllText(Path.Combine(RepositoryRoot(), "stubs", "releases", "index.html")), () => same = CheckForUpdates.IsUpdateAvailable(evleVex.evolve.getAssemblyVersionStr(), settings));
 
             Assert.True(newer);
+            Assert.True(twoDigits);
             Assert.False(same);
             UserSettings saved = SettingsUtils.GetOrCreateSettingsFile(Path.GetDirectoryName(settings.Path));
             Assert.True(DateTime.Now.Subtract(saved.DateOfLastUpdateCheck).TotalMinutes < 1);

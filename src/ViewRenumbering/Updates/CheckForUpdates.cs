@@ -58,7 +58,7 @@ namespace ViewRenumbering.Updates
 
 
             //3. Parse through responses to find the latest version numbers from each response and put in List
-            string regexPattern = "\\d\\.\\d\\.\\d\\.\\d\\.msi";
+            string regexPattern = "\\d+\\.\\d+\\.\\d+\\.\\d+\\.msi";
             Regex rgx = new Regex(regexPattern);
             MatchCollection allMatches = rgx.Matches(response);
 

@@ -24,7 +24,7 @@ namespace ViewRenumbering.revitCommands
     {
       List<ElementId> selection = UiDoc.Selection.GetElementIds().ToList();
 
-      if (!selection.Any())
+      if (selection.Count != 1)
       {
         evolve.showMessage("Demo Annotation Addin: No Valid View Selected",
           $"Please select a valid view from the project browser and retry" +
@@ -32,8 +32,7 @@ namespace ViewRenumbering.revitCommands
         return Result.Failed;
       }
 
-      // Single throws when more than one element is selected, so only a one-element selection
-      // reaches the section check.
+      // Only a one-element selection reaches the section check.
       ViewSection sectionViewToHash = Doc.GetElement(selection.Single()) as ViewSection;
       if (sectionViewToHash == null)
       {
@@ -87,16 +86,10 @@ namespace ViewRenumbering.revitCommands
 
           // Pipes that are not demolished in that phase are skipped and counted neither as hashed
           // nor as failed.
-          BoundingBoxXYZ bbox = p.get_BoundingBox(sectionViewToHash);
-          Line lhs = Line.CreateBound(bbox.Min, bbox.Max);
-
           LocationCurve locCurve = (p as Element).Location as LocationCurve;
           Line curveLine = locCurve.Curve as Line;
           Line lineBoundingBox = Line.CreateBound(curveLine.GetEndPoint(0), curveLine.GetEndPoint(1));
           
-          // This loop thickened around the bounding-box diagonal is built but never passed to
-          // FilledRegion.Create.
-          CurveLoop lhsCL = CurveLoop.CreateViaThicken(lhs, 2, sectionViewToHash.ViewDirection);
           // The region is a band 2 feet wide (internal units) around the pipe's centreline,
           // thickened in the plane facing the view direction.
           CurveLoop curveLoop = CurveLoop.CreateViaThicken(lineBoundingBox, 2, sectionViewToHash.ViewDirection);

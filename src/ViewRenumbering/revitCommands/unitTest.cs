@@ -11,10 +11,10 @@ using View = Autodesk.Revit.DB.View;
 namespace ViewRenumbering.revitCommands
 {
     /// <summary>
-    /// The command only reads the model at this level; the tests that renumber views open and
-    /// commit their own transactions on the test document.
+    /// Manual, because the tests that renumber views open and commit their own transactions on the
+    /// test document, which a read-only command may not start.
     /// </summary>
-    [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.ReadOnly)]
+    [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
     public class unitTest : revitCommandAbs
     {
 
@@ -495,7 +495,7 @@ namespace ViewRenumbering.revitCommands
             var CG100_Units_Type_Schedule_FL1_schedule = doc.GetElement(new Autodesk.Revit.DB.ElementId(1103136)) as View;
             var CG100_F0_unit_matrix_schedule = doc.GetElement(new Autodesk.Revit.DB.ElementId(1103144)) as View;
             var CG100_COST_STUDY_MODEL_NOTES_00_drafting = doc.GetElement(new Autodesk.Revit.DB.ElementId(1103150)) as View;
-            var CG100_COST_STUDY_MODEL_NOTES_01_drafting = doc.GetElement(new Autodesk.Revit.DB.ElementId(1103150)) as View;
+            var CG100_COST_STUDY_MODEL_NOTES_01_drafting = doc.GetElement(new Autodesk.Revit.DB.ElementId(1103153)) as View;
             var CG100_COST_STUDY_MODEL_NOTES_02_drafting = doc.GetElement(new Autodesk.Revit.DB.ElementId(1103156)) as View;
             var CG100_3_Landscaping_walking = doc.GetElement(new Autodesk.Revit.DB.ElementId(1103159)) as View;
             var CG100_CIVIL_ENGINEERING_NOTES = doc.GetElement(new Autodesk.Revit.DB.ElementId(1103162)) as View;

@@ -81,9 +81,9 @@ namespace ViewRenumbering.revitCommands
         viewsInOrderToBeRenumbered = getUserSelectedViewRenumberingOrder(viewsOnSheetThatCanBeRenumbered, sheet);
       }
 
-      // This compares the list with itself, so it is always true and the incremental branch is the
-      // one that runs.
-      if(viewsOnSheetThatCanBeRenumbered.Count == viewsOnSheetThatCanBeRenumbered.Count())
+      // Every renumberable view in the new order is numbered incrementally; when the user picked
+      // only some of them, each picked view takes its number and pushes the views holding it along.
+      if(viewsInOrderToBeRenumbered.Count == viewsOnSheetThatCanBeRenumbered.Count())
       {
         //Easy Increment
         StaticRefs.updateAllDetailNumbersIncrimentally(Doc, viewsInOrderToBeRenumbered, newStartingDetailNum);
@@ -92,9 +92,15 @@ namespace ViewRenumbering.revitCommands
       {
         //Hard Recursive
         string newDetailNum = newStartingDetailNum;
-        foreach (View v in viewsInOrderToBeRenumbered)
+        using (Transaction tr = new Transaction(Doc))
         {
-          StaticRefs.updateDetailNumberRecursive(Doc, v, sheet, newDetailNum);
+          tr.Start("Update Detail Numbers");
+          foreach (View v in viewsInOrderToBeRenumbered)
+          {
+            StaticRefs.updateDetailNumberRecursive(Doc, v, sheet, newDetailNum);
+            newDetailNum = evolve.incrimentAlphanumString(newDetailNum);
+          }
+          tr.Commit();
         }
       }
 
@@ -165,6 +171,8 @@ namespace ViewRenumbering.revitCommands
       evolve.viewportSelectionFilter vpFilter = new evolve.viewportSelectionFilter();
 
       List<ElementId> viewportIdsInOrderOfSelection = new List<ElementId>();
+      // The viewports are picked, and the overlays drawn, on the sheet itself.
+      UiDoc.ActiveView = sheetWithViewsToRenumber;
       // Everything made for the preview, including the duplicated type, sits inside a group that
       // is rolled back at the end, so no overlay remains in the model.
       using (TransactionGroup tr = new TransactionGroup(Doc))

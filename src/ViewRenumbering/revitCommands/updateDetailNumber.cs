@@ -47,18 +47,20 @@ namespace ViewRenumbering.revitCommands
 
       string newNum = uiWindowViewModel.NewDetailNumber;
 
-      Transaction tr = new Transaction(doc);
-      tr.Start("Change Detail Number(s)");
-      // The view's own number is first set to a placeholder unlikely to clash, which frees its old
-      // number before the recursive update resolves conflicts with other views on the sheet.
-      userSelectedView.get_Parameter(BuiltInParameter.VIEWPORT_DETAIL_NUMBER).Set("asdlfkujh48h");
+      using (Transaction tr = new Transaction(doc))
+      {
+        tr.Start("Change Detail Number(s)");
+        // The view's own number is first set to a placeholder unlikely to clash, which frees its old
+        // number before the recursive update resolves conflicts with other views on the sheet.
+        userSelectedView.get_Parameter(BuiltInParameter.VIEWPORT_DETAIL_NUMBER).Set("asdlfkujh48h");
 
-      ViewSheet vs = doc.GetElement(evleVex.evolve.getSheet(doc, userSelectedView)) as ViewSheet;
-      // The placeholder write and the update share one transaction, so a failure leaves the
-      // original number in place.
-      StaticRefs.updateDetailNumberRecursive(doc, userSelectedView, vs, newNum);
+        ViewSheet vs = doc.GetElement(evleVex.evolve.getSheet(doc, userSelectedView)) as ViewSheet;
+        // The placeholder write and the update share one transaction, which is rolled back when
+        // either fails, so a failure leaves the original number in place.
+        StaticRefs.updateDetailNumberRecursive(doc, userSelectedView, vs, newNum);
 
-      tr.Commit();
+        tr.Commit();
+      }
       
       return Result.Succeeded;
     }
