@@ -238,10 +238,10 @@ namespace evleVex
             // the derived handler runs.
             if (updateAppPropsOnViewActivated)
             {
-                // The document references are refreshed only when the file path changes, so
+                // The document references are refreshed only when the document changes, so
                 // switching views within one document keeps them. With no previous view the
                 // comparison is against null and always refreshes.
-                if (e.CurrentActiveView.Document.PathName != e.PreviousActiveView?.Document.PathName)
+                if (!e.CurrentActiveView.Document.Equals(e.PreviousActiveView?.Document))
                 {
                     // Relies on the sender being a UIApplication; any other sender makes uiApp
                     // null and this line throws.

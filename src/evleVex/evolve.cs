@@ -102,10 +102,9 @@ namespace evleVex
         {
             public bool Equals(ElementId[] list1, ElementId[] list2)
             {
-                // The ids are joined with no separator, so arrays whose digits concatenate to the
-                // same string compare equal. For example {1, 23} and {12, 3} both give "123".
-                string a = String.Join("", list1.Select(x => x.IntegerValue).ToArray());
-                string b = String.Join("", list2.Select(x => x.IntegerValue).ToArray());
+                // The ids are joined with a separator, so {1, 23} and {12, 3} stay apart.
+                string a = String.Join(",", list1.Select(x => x.IntegerValue).ToArray());
+                string b = String.Join(",", list2.Select(x => x.IntegerValue).ToArray());
                 if (a == b)
                 {
                     return true;
@@ -125,10 +124,9 @@ namespace evleVex
         {
             public bool Equals(Element[] list1, Element[] list2)
             {
-                // Type ids are compared by their concatenated digits with no separator, so the
-                // same ambiguity as in uniqueIdList applies.
-                string a = String.Join("", list1.Select(x => x.GetTypeId().IntegerValue).ToArray());
-                string b = String.Join("", list2.Select(x => x.GetTypeId().IntegerValue).ToArray());
+                // Type ids are joined with a separator, as in uniqueIdList.
+                string a = String.Join(",", list1.Select(x => x.GetTypeId().IntegerValue).ToArray());
+                string b = String.Join(",", list2.Select(x => x.GetTypeId().IntegerValue).ToArray());
                 if (a == b)
                 {
                     return true;
@@ -260,7 +258,7 @@ namespace evleVex
                 Document tempDoc = temp.GetLinkDocument();
                 Wall elem = tempDoc.GetElement(reference.LinkedElementId) as Wall;
 
-                if (elem.Category.Name == "Walls" && elem.CurtainGrid != null)
+                if (elem != null && elem.Category.Name == "Walls" && elem.CurtainGrid != null)
                 {
                     return true;
                 }
@@ -392,6 +390,7 @@ namespace evleVex
             }
 
             //stream to and overwrite the existing resource to the given path
+            using (s)
             using (FileStream fs = new FileStream(pathToStreamTo + resourceName, FileMode.Create))
             {
                 // The stream is copied one byte at a time, up to its Length.
@@ -1017,9 +1016,9 @@ namespace evleVex
             }
             else
             {
-                // find is used as a regular expression pattern, so characters like '.' or '(' keep
-                // their regex meaning unless they are escaped.
-                return Regex.Replace(source, find, replace, RegexOptions.IgnoreCase);
+                // find and replace are escaped, so characters like '.', '(' or '$' are taken as
+                // plain text.
+                return Regex.Replace(source, Regex.Escape(find), replace.Replace("$", "$$"), RegexOptions.IgnoreCase);
             }
         }
         #endregion
@@ -1455,11 +1454,10 @@ namespace evleVex
                     dtEnum.MoveNext();
                     oSolid = dtEnum.Current as Solid;
 
-                    //Check for solid count - returns {0} when object is a face
-                    while (oSolid.Faces.Size == 0)
+                    //Check for solid count - returns {0} when object is a face; a curve or point is no solid
+                    while ((oSolid == null || oSolid.Faces.Size == 0) && dtEnum.MoveNext())
                     {
-                        dtEnum.MoveNext();
-                        oSolid = (Solid)dtEnum.Current;
+                        oSolid = dtEnum.Current as Solid;
                     }
                 }
 
@@ -2134,15 +2132,14 @@ namespace evleVex
         /// <returns></returns>
         public static double fracInchesToDecimal(string size, double precision = (1.0 / 192.0))
         {
-            FormatValueOptions options = new FormatValueOptions();
+            ValueParsingOptions options = new ValueParsingOptions();
             FormatOptions formatOptions = new FormatOptions(DisplayUnitType.DUT_FRACTIONAL_INCHES, UnitSymbolType.UST_NONE, precision);
             options.SetFormatOptions(formatOptions);
 
-            // The format options built above are never passed to TryParse, so parsing uses the
-            // document's default length settings. When parsing fails, double.Parse of the raw text
-            // throws on non-numeric input.
+            // A bare number is read in inches, as the options above say. When parsing fails,
+            // double.Parse of the raw text throws on non-numeric input.
             double output;
-            bool parsed = UnitFormatUtils.TryParse(imperialUnits, UnitType.UT_Length, size, out output);
+            bool parsed = UnitFormatUtils.TryParse(imperialUnits, UnitType.UT_Length, size, options, out output);
             if (parsed)
             {
                 return output;
@@ -2844,8 +2841,8 @@ namespace evleVex
             double caDist = revit.XYZMath.FindDistance(c, a);
             double frac = (abDist + bcDist + caDist) / 2;
             // Heron's formula gives the triangle area. Near-zero values can come out slightly
-            // negative from rounding, and Sqrt then gives NaN, which fails the zero check.
-            return Math.Sqrt(frac * (frac - abDist) * (frac - bcDist) * (frac - caDist));
+            // negative from rounding, so they are taken as zero before the square root.
+            return Math.Sqrt(Math.Max(0, frac * (frac - abDist) * (frac - bcDist) * (frac - caDist)));
         }
 
         public static bool isPointOnLine(XYZ point, Line line, bool includeEndpoints = true)
@@ -2894,12 +2891,10 @@ namespace evleVex
 
         public static bool doPlaneAndLineIntersect(Plane plane, Line line)
         {
-            UV uv;
-            double dist;
-            plane.Project(line.Origin, out uv, out dist);
-            // The line's origin is projected onto the plane, and that projected point is tested
-            // for lying on the line.
-            return isPointOnLine(plane.Origin + uv.U * plane.XVec + uv.V * plane.YVec, line);
+            // The point where the line's direction carries its origin onto the plane is tested
+            // for lying on the line; a line lying in the plane (0 / 0) meets it at its origin.
+            double along = plane.Normal.DotProduct(plane.Origin - line.Origin) / plane.Normal.DotProduct(line.Direction);
+            return isPointOnLine(line.Origin + (double.IsNaN(along) ? 0 : along) * line.Direction, line);
         }
         #endregion 
 
@@ -3027,8 +3022,8 @@ namespace evleVex
             IntersectionResultArray iResults;
             line1.Intersect(line2, out iResults);
 
-            // Get the first result
-            IntersectionResult iResult = iResults[0];
+            // Get the first result; parallel normals, as on a planar face, give none
+            IntersectionResult iResult = iResults?[0];
             if (iResult != null)
             {
                 // Get the XYZ Point

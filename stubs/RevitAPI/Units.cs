@@ -80,8 +80,13 @@ namespace Autodesk.Revit.DB
 
         public static bool TryParse(Units units, UnitType unitType, string stringToParse, out double value)
         {
+            return TryParse(units, unitType, stringToParse, null, out value);
+        }
+
+        public static bool TryParse(Units units, UnitType unitType, string stringToParse, ValueParsingOptions options, out double value)
+        {
             string message;
-            return TryParse(units, unitType, stringToParse, null, out value, out message);
+            return TryParse(units, unitType, stringToParse, options, out value, out message);
         }
 
         /// <summary>

@@ -165,6 +165,7 @@ namespace ViewRenumbering.Tests
             Assert.Equal("1' - 0 1/8\"", evolve.formatSizeFeetAndInches(1 + 0.13 / 12, 1.0 / 96.0));
             Assert.Equal("6 1/2\"", evolve.formatSizeInches(6.5 / 12));
             Assert.Equal(0.5, evolve.fracInchesToDecimal("6\""), 6);
+            Assert.Equal(0.5, evolve.fracInchesToDecimal("6"), 6);
             Assert.Equal(1 + 1.0 / 96, evolve.fracInchesToDecimal("1' - 0 1/8\""), 6);
             Assert.Throws<FormatException>(() => evolve.fracInchesToDecimal("six"));
         }
@@ -174,6 +175,18 @@ namespace ViewRenumbering.Tests
         {
             Assert.Equal(new BimPoint(1, 2, 3), new BimPoint(1.0000001, 2, 3));
             Assert.NotEqual(new BimPoint(1, 2, 3), new BimPoint(1.00001, 2, 3));
+            Assert.Single(new HashSet<BimPoint> { new BimPoint(1, 2, 3), new BimPoint(1.0000001, 2, 3) });
+        }
+
+        [Fact]
+        public void LineAndPlane_MeetWhereTheLineCrossesThePlane_AndAPointOnALineIsFoundDespiteRounding()
+        {
+            Plane ground = Plane.CreateByNormalAndOrigin(XYZ.BasisZ, XYZ.Zero);
+            Assert.True(evolve.doPlaneAndLineIntersect(ground, Line.CreateBound(new XYZ(0, 0, 1), new XYZ(2, 0, -1))));
+            Assert.False(evolve.doPlaneAndLineIntersect(ground, Line.CreateBound(new XYZ(0, 0, 1), new XYZ(2, 0, 0.5))));
+
+            // Heron's formula comes out just below zero for these collinear points.
+            Assert.True(evolve.isPointOnLine(new XYZ(0.4, 0, 0), Line.CreateBound(XYZ.Zero, new XYZ(0.9, 0, 0))));
         }
 
         [Fact]

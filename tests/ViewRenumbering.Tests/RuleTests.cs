@@ -42,6 +42,14 @@ namespace ViewRenumbering.Tests
             Assert.True(comparator.Compare("View2", "View10") < 0);
             Assert.True(comparator.Compare("A1", "A1b") < 0);
             Assert.True(comparator.Compare("A1b", "A1") > 0);
+            Assert.True(comparator.Compare("View99999999999", "View100000000000") < 0);
+        }
+
+        [Fact]
+        public void Replace_IgnoringCase_TakesTheTextAsItIs()
+        {
+            Assert.Equal("1,5 X 105", "1.5 X 105".Replace(".", ",", false));
+            Assert.Equal("Cost $1", "cost (A)".Replace("COST (a)", "Cost $1", false));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Numerics;
 using System.Text;
 
 namespace evleVex.AlphanumComparator
@@ -47,8 +48,9 @@ namespace evleVex.AlphanumComparator
                 return 0;
             }
 
-            int thisMarker = 0, thisNumericChunk = 0;
-            int thatMarker = 0, thatNumericChunk = 0;
+            int thisMarker = 0;
+            int thatMarker = 0;
+            BigInteger thisNumericChunk = 0, thatNumericChunk = 0;
 
             while ((thisMarker < s1.Length) || (thatMarker < s2.Length))
             {
@@ -94,8 +96,8 @@ namespace evleVex.AlphanumComparator
                 // If both chunks contain numeric characters, sort them numerically
                 if (Char.IsDigit(thisChunk[0]) && Char.IsDigit(thatChunk[0]))
                 {
-                    thisNumericChunk = Convert.ToInt32(thisChunk.ToString());
-                    thatNumericChunk = Convert.ToInt32(thatChunk.ToString());
+                    thisNumericChunk = BigInteger.Parse(thisChunk.ToString());
+                    thatNumericChunk = BigInteger.Parse(thatChunk.ToString());
 
                     if (thisNumericChunk < thatNumericChunk)
                     {

@@ -18,7 +18,7 @@ namespace evleVex.CustomBim
 
         public override int GetHashCode()
         {
-            return evleVex.evolve.generateTypHash(X, Y, Z); 
+            return this.ToPointString().GetHashCode();
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace evleVex.CustomBim
             if (obj is BimPoint)
             {
                 BimPoint pt = (BimPoint)obj;
-                return this.ToPointString().GetHashCode() == pt.ToPointString().GetHashCode();
+                return this.ToPointString() == pt.ToPointString();
             }
             return false;
         }

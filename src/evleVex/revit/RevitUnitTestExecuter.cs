@@ -34,14 +34,16 @@ namespace evleVex.revit
                 try
                 {
                     DateTime testStart = DateTime.Now;
+                    int resultCountBefore = Results.Count;
 
                     testMethod.Invoke(obj, null);
 
                     DateTime testEnd = DateTime.Now;
                     TimeSpan testDuration = testEnd.Subtract(testStart);
                     // The duration goes onto the most recently added result, normally the test's
-                    // last assertion. Earlier results from the same test keep -1.
-                    Results.Last().TestTimeInMs = testDuration.TotalMilliseconds;
+                    // last assertion. Earlier results from the same test keep -1, and a test that
+                    // asserted nothing records nothing.
+                    if (Results.Count > resultCountBefore) Results.Last().TestTimeInMs = testDuration.TotalMilliseconds;
 
                 } catch (Exception ex)
                 {
