@@ -80,13 +80,13 @@ namespace ViewRenumbering.revitCommands
 
             // ***) run action : run the method that is being tested
             Autodesk.Revit.DB.View view;
-            renumberDetailViewUserSelectionError ___;
+            renumberDetailViewUserSelectionError userSelectionError;
             // Only the error code is checked here; the view returned alongside it is ignored.
-            StaticRefs.getAndCheckUserSelection(doc, simuselectedElementIds, out view, out ___);
+            StaticRefs.getAndCheckUserSelection(doc, simuselectedElementIds, out view, out userSelectionError);
 
             // C) validate
 
-            revitUnitTestExecuter.assertIsTrue(desiredUserSelectionError == ___);
+            revitUnitTestExecuter.assertIsTrue(desiredUserSelectionError == userSelectionError);
         }
 
         /// <summary>
@@ -108,12 +108,12 @@ namespace ViewRenumbering.revitCommands
 
             // ***) run action : run the method that is being tested
             Autodesk.Revit.DB.View view;
-            renumberDetailViewUserSelectionError ___;
+            renumberDetailViewUserSelectionError userSelectionError;
             // The error for several selected items is expected whatever those ids point to.
-            StaticRefs.getAndCheckUserSelection(doc, simuselectedElementIds, out view, out ___);
+            StaticRefs.getAndCheckUserSelection(doc, simuselectedElementIds, out view, out userSelectionError);
 
             // C) validate
-            revitUnitTestExecuter.assertIsTrue(desiredUserSelectionError == ___);
+            revitUnitTestExecuter.assertIsTrue(desiredUserSelectionError == userSelectionError);
         }
 
         [revitUnitTestMethod]
@@ -131,14 +131,14 @@ namespace ViewRenumbering.revitCommands
           
             // ***) run action : run the method that is being tested
             Autodesk.Revit.DB.View view;
-            renumberDetailViewUserSelectionError ___;
+            renumberDetailViewUserSelectionError userSelectionError;
             // A floor plan on a sheet is still expected to be rejected here as the wrong kind of
             // element, going by the expected error.
-            StaticRefs.getAndCheckUserSelection(doc, simuselectedElementIds, out view, out ___);
+            StaticRefs.getAndCheckUserSelection(doc, simuselectedElementIds, out view, out userSelectionError);
 
             // C) validate
 
-            revitUnitTestExecuter.assertIsTrue(desiredUserSelectionError == ___);
+            revitUnitTestExecuter.assertIsTrue(desiredUserSelectionError == userSelectionError);
         }
 
         [revitUnitTestMethod]
@@ -156,15 +156,15 @@ namespace ViewRenumbering.revitCommands
 
             // ***) run action : run the method that is being tested
             Autodesk.Revit.DB.View view;
-            renumberDetailViewUserSelectionError ___;
+            renumberDetailViewUserSelectionError userSelectionError;
             // The view exists but has no viewport on any sheet, so it cannot be renumbered.
-            StaticRefs.getAndCheckUserSelection(doc, simuselectedElementIds, out view, out ___);
+            StaticRefs.getAndCheckUserSelection(doc, simuselectedElementIds, out view, out userSelectionError);
 
             // C) validate
 
 
 
-            revitUnitTestExecuter.assertIsTrue(desiredUserSelectionError == ___);
+            revitUnitTestExecuter.assertIsTrue(desiredUserSelectionError == userSelectionError);
         }
 
         [revitUnitTestMethod]
@@ -182,13 +182,13 @@ namespace ViewRenumbering.revitCommands
 
             // ***) run action : run the method that is being tested
             Autodesk.Revit.DB.View view;
-            renumberDetailViewUserSelectionError ___;
+            renumberDetailViewUserSelectionError userSelectionError;
             // An area plan has no detail number to change, so it is expected to be rejected as an
             // unsupported view type.
-            StaticRefs.getAndCheckUserSelection(doc, simuselectedElementIds, out view, out ___);
+            StaticRefs.getAndCheckUserSelection(doc, simuselectedElementIds, out view, out userSelectionError);
 
             // C) validate
-            revitUnitTestExecuter.assertIsTrue(desiredUserSelectionError == ___);
+            revitUnitTestExecuter.assertIsTrue(desiredUserSelectionError == userSelectionError);
         }
 
         [revitUnitTestMethod]
@@ -300,8 +300,8 @@ namespace ViewRenumbering.revitCommands
             // Capital letters carry over like spreadsheet columns, so Z rolls over to AA and the
             // string gets one letter longer.
             var expectedAnswer = "AA";
-            var ___ = evleVex.evolve.incrimentStringOfCapitalLetters(testString);
-            revitUnitTestExecuter.assertIsTrue(expectedAnswer == ___);
+            var answer = evleVex.evolve.incrimentStringOfCapitalLetters(testString);
+            revitUnitTestExecuter.assertIsTrue(expectedAnswer == answer);
         }
 
         [revitUnitTestMethod]
@@ -309,8 +309,8 @@ namespace ViewRenumbering.revitCommands
         {
             var testString = "AA";
             var expectedAnswer = "AB";
-            var ___ = evleVex.evolve.incrimentStringOfCapitalLetters(testString);
-            revitUnitTestExecuter.assertIsTrue(expectedAnswer == ___);
+            var answer = evleVex.evolve.incrimentStringOfCapitalLetters(testString);
+            revitUnitTestExecuter.assertIsTrue(expectedAnswer == answer);
         }
 
 
@@ -321,8 +321,8 @@ namespace ViewRenumbering.revitCommands
             // The carry runs through both trailing Zs: the last two letters become AA and the
             // second A becomes B.
             var expectedAnswer = "ABAA";
-            var ___ = evleVex.evolve.incrimentStringOfCapitalLetters(testString);
-            revitUnitTestExecuter.assertIsTrue(expectedAnswer == ___);
+            var answer = evleVex.evolve.incrimentStringOfCapitalLetters(testString);
+            revitUnitTestExecuter.assertIsTrue(expectedAnswer == answer);
 
         }
 
@@ -332,8 +332,8 @@ namespace ViewRenumbering.revitCommands
             var testString = "ZZ";
             // When every letter is Z, every position wraps and one more A is added in front.
             var expectedAnswer = "AAA";
-            var ___ = evleVex.evolve.incrimentStringOfCapitalLetters(testString);
-            revitUnitTestExecuter.assertIsTrue(expectedAnswer == ___);
+            var answer = evleVex.evolve.incrimentStringOfCapitalLetters(testString);
+            revitUnitTestExecuter.assertIsTrue(expectedAnswer == answer);
         }
 
         [revitUnitTestMethod]
@@ -364,8 +364,8 @@ namespace ViewRenumbering.revitCommands
         {
             var testString = "0";
             var expectedAnswer = "1";
-            var ___ = evleVex.evolve.incrimentAlphanumString(testString);
-            revitUnitTestExecuter.assertIsTrue(expectedAnswer == ___);
+            var answer = evleVex.evolve.incrimentAlphanumString(testString);
+            revitUnitTestExecuter.assertIsTrue(expectedAnswer == answer);
         }
 
         [revitUnitTestMethod]
@@ -374,8 +374,8 @@ namespace ViewRenumbering.revitCommands
             var testString = "0004";
             // The width and leading zeros are kept, so 0004 becomes 0005, not 5.
             var expectedAnswer = "0005";
-            var ___ = evleVex.evolve.incrimentAlphanumString(testString);
-            revitUnitTestExecuter.assertIsTrue(expectedAnswer == ___);
+            var answer = evleVex.evolve.incrimentAlphanumString(testString);
+            revitUnitTestExecuter.assertIsTrue(expectedAnswer == answer);
         }
 
         [revitUnitTestMethod]
@@ -384,8 +384,8 @@ namespace ViewRenumbering.revitCommands
             var testString = "009";
             // The carry moves into the padding zero, 009 to 010, and the width stays at three.
             var expectedAnswer = "010";
-            var ___ = evleVex.evolve.incrimentAlphanumString(testString);
-            revitUnitTestExecuter.assertIsTrue(expectedAnswer == ___);
+            var answer = evleVex.evolve.incrimentAlphanumString(testString);
+            revitUnitTestExecuter.assertIsTrue(expectedAnswer == answer);
         }
 
         [revitUnitTestMethod]
@@ -394,8 +394,8 @@ namespace ViewRenumbering.revitCommands
             var testString = "A001";
             // The letter prefix stays; only the numeric tail goes up.
             var expectedAnswer = "A002";
-            var ___ = evleVex.evolve.incrimentAlphanumString(testString);
-            revitUnitTestExecuter.assertIsTrue(expectedAnswer == ___);
+            var answer = evleVex.evolve.incrimentAlphanumString(testString);
+            revitUnitTestExecuter.assertIsTrue(expectedAnswer == answer);
         }
 
         [revitUnitTestMethod]
@@ -405,8 +405,8 @@ namespace ViewRenumbering.revitCommands
             // When the string ends in letters, the letters are incremented and the digits before
             // them are left alone.
             var expectedAnswer = "12060AC";
-            var ___ = evleVex.evolve.incrimentAlphanumString(testString);
-            revitUnitTestExecuter.assertIsTrue(expectedAnswer == ___);
+            var answer = evleVex.evolve.incrimentAlphanumString(testString);
+            revitUnitTestExecuter.assertIsTrue(expectedAnswer == answer);
         }
 
         [revitUnitTestMethod]
@@ -416,8 +416,8 @@ namespace ViewRenumbering.revitCommands
             // Only the last alphanumeric run is incremented. Here "z" wraps to "aa" in lowercase,
             // and everything before the hyphen is untouched.
             var expectedAnswer = "A1a1a1A1-aa";
-            var ___ = evleVex.evolve.incrimentAlphanumString(testString);
-            revitUnitTestExecuter.assertIsTrue(expectedAnswer == ___);
+            var answer = evleVex.evolve.incrimentAlphanumString(testString);
+            revitUnitTestExecuter.assertIsTrue(expectedAnswer == answer);
         }
 
         [revitUnitTestMethod]
@@ -427,8 +427,8 @@ namespace ViewRenumbering.revitCommands
             // Trailing symbols are kept as they are, and the incremented run is the last letters
             // before them: zz becomes aaa.
             var expectedAnswer = "prefix-aaa-!@#$";
-            var ___ = evleVex.evolve.incrimentAlphanumString(testString);
-            revitUnitTestExecuter.assertIsTrue(expectedAnswer == ___);
+            var answer = evleVex.evolve.incrimentAlphanumString(testString);
+            revitUnitTestExecuter.assertIsTrue(expectedAnswer == answer);
         }
 
 
@@ -442,7 +442,7 @@ namespace ViewRenumbering.revitCommands
 
             try
             {
-                var ___ = evleVex.evolve.incrimentAlphanumString(testString);
+                var answer = evleVex.evolve.incrimentAlphanumString(testString);
                 revitUnitTestExecuter.assertIsTrue(false);
 
             }
@@ -539,44 +539,44 @@ namespace ViewRenumbering.revitCommands
             // values.
             simuTransaction.Commit();
 
-            var F1_100_Level_1_floor_plan_parameter_Detail_ss = F1_100_Level_1_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var F1_100_CostStudyBase_2_floor_plan_ = F1_100_CostStudyBase_2_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var F1_100_PlumbingSchedules_floor_pla_ = F1_100_PlumbingSchedules_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var F1_100_Copy_of_CostStudyBase2_floor__ = F1_100_Copy_of_CostStudyBase2_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var F1_200_FloorPlanLevel1_floor_plan_ = F1_200_FloorPlanLevel1_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var F1_200_CostStudyBase_1_floor_plan_ = F1_200_CostStudyBase_1_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var F1_200_PlumbingSchedules = F1_200_PlumbingSchedules_.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var F1_200_CopyOf_FloorPlanLevel1_floor__ = F1_200_CopyOf_FloorPlanLevel1_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var F1_200_CostStudyAdditive_2 = F1_200_CostStudyAdditive_2_.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CG100_Units_Type_Schedule_FL1_schedu = CG100_Units_Type_Schedule_FL1_schedule.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CG100_F0_unit_matrix_sched = CG100_F0_unit_matrix_schedule.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CG100_COST_STUDY_MODEL_NOTES_00_dra = CG100_COST_STUDY_MODEL_NOTES_00_drafting.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CG100_COST_STUDY_MODEL_NOTES_01_drafti = CG100_COST_STUDY_MODEL_NOTES_01_drafting.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CG100_COST_STUDY_MODEL_NOTES_02_drafti_ = CG100_COST_STUDY_MODEL_NOTES_02_drafting.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CG100_3_Landscaping_walk = CG100_3_Landscaping_walking.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CG100_CIVIL_ENGINEERING_NO = CG100_CIVIL_ENGINEERING_NOTES.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CG100_2_UtilityPlan_walk = CG100_2_UtilityPlan_walking.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CG100_3_SitePlan_ = CG100_3_SitePlan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CG100_1_GradingPlan_ = CG100_1_GradingPlan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var F1_100_Level_1_floor_plan_detailNumber = F1_100_Level_1_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var F1_100_CostStudyBase_2_floor_plan_detailNumber = F1_100_CostStudyBase_2_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var F1_100_PlumbingSchedules_floor_plan_detailNumber = F1_100_PlumbingSchedules_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var F1_100_Copy_of_CostStudyBase2_floor_plan_detailNumber = F1_100_Copy_of_CostStudyBase2_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var F1_200_FloorPlanLevel1_floor_plan_detailNumber = F1_200_FloorPlanLevel1_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var F1_200_CostStudyBase_1_floor_plan_detailNumber = F1_200_CostStudyBase_1_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var F1_200_PlumbingSchedules_detailNumber = F1_200_PlumbingSchedules_.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var F1_200_CopyOf_FloorPlanLevel1_floor_plan_detailNumber = F1_200_CopyOf_FloorPlanLevel1_floor_plan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var F1_200_CostStudyAdditive_2_detailNumber = F1_200_CostStudyAdditive_2_.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CG100_Units_Type_Schedule_FL1_schedule_detailNumber = CG100_Units_Type_Schedule_FL1_schedule.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CG100_F0_unit_matrix_schedule_detailNumber = CG100_F0_unit_matrix_schedule.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CG100_COST_STUDY_MODEL_NOTES_00_drafting_detailNumber = CG100_COST_STUDY_MODEL_NOTES_00_drafting.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CG100_COST_STUDY_MODEL_NOTES_01_drafting_detailNumber = CG100_COST_STUDY_MODEL_NOTES_01_drafting.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CG100_COST_STUDY_MODEL_NOTES_02_drafting_detailNumber = CG100_COST_STUDY_MODEL_NOTES_02_drafting.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CG100_3_Landscaping_walking_detailNumber = CG100_3_Landscaping_walking.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CG100_CIVIL_ENGINEERING_NOTES_detailNumber = CG100_CIVIL_ENGINEERING_NOTES.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CG100_2_UtilityPlan_walking_detailNumber = CG100_2_UtilityPlan_walking.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CG100_3_SitePlan_detailNumber = CG100_3_SitePlan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CG100_1_GradingPlan_detailNumber = CG100_1_GradingPlan.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
 
 
 
             // Each comparison pairs an expected number with the view in the same position in the
             // list.
-            var t01 = d01 == F1_100_Level_1_floor_plan_parameter_Detail_ss;
-            var t02 = d02 == F1_100_CostStudyBase_2_floor_plan_;
-            var t03 = d03 == F1_100_PlumbingSchedules_floor_pla_;
-            var t04 = d04 == F1_100_Copy_of_CostStudyBase2_floor__;
-            var t05 = d05 == F1_200_FloorPlanLevel1_floor_plan_;
-            var t06 = d06 == F1_200_CostStudyBase_1_floor_plan_;
-            var t07 = d07 == F1_200_PlumbingSchedules;
-            var t08 = d08 == F1_200_CopyOf_FloorPlanLevel1_floor__;
-            var t09 = d09 == F1_200_CostStudyAdditive_2;
-            var t10 = d10 == CG100_Units_Type_Schedule_FL1_schedu;
-            var t11 = d11 == CG100_F0_unit_matrix_sched;
+            var t01 = d01 == F1_100_Level_1_floor_plan_detailNumber;
+            var t02 = d02 == F1_100_CostStudyBase_2_floor_plan_detailNumber;
+            var t03 = d03 == F1_100_PlumbingSchedules_floor_plan_detailNumber;
+            var t04 = d04 == F1_100_Copy_of_CostStudyBase2_floor_plan_detailNumber;
+            var t05 = d05 == F1_200_FloorPlanLevel1_floor_plan_detailNumber;
+            var t06 = d06 == F1_200_CostStudyBase_1_floor_plan_detailNumber;
+            var t07 = d07 == F1_200_PlumbingSchedules_detailNumber;
+            var t08 = d08 == F1_200_CopyOf_FloorPlanLevel1_floor_plan_detailNumber;
+            var t09 = d09 == F1_200_CostStudyAdditive_2_detailNumber;
+            var t10 = d10 == CG100_Units_Type_Schedule_FL1_schedule_detailNumber;
+            var t11 = d11 == CG100_F0_unit_matrix_schedule_detailNumber;
 
-            var _result_ = t01 && t02 && t03 && t04 && t05 && t06 && t07 && t08 && t09 && t10 && t11;
-            revitUnitTestExecuter.assertIsTrue(_result_);
+            var result = t01 && t02 && t03 && t04 && t05 && t06 && t07 && t08 && t09 && t10 && t11;
+            revitUnitTestExecuter.assertIsTrue(result);
         }
 
 
@@ -622,21 +622,21 @@ namespace ViewRenumbering.revitCommands
             simuTransaction.Commit();
 
 
-            var E1_100_Site_Exterior_Electrical_p = E1_100_Site_Exterior_Electrical.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var E1_100_Unit_Vertical_Electrical_ = E1_100_Unit_Vertical_Electrical.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var E0_xx_15_745_Elec_Distr_p = E0_xx_15_745_Elec_Distr.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CytaRix_Rev1_Dev_3__ = CytaRix_Rev1_Dev_3.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var E1_100_Site_Exterior_Electrical_detailNumber = E1_100_Site_Exterior_Electrical.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var E1_100_Unit_Vertical_Electrical_detailNumber = E1_100_Unit_Vertical_Electrical.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var E0_xx_15_745_Elec_Distr_detailNumber = E0_xx_15_745_Elec_Distr.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CytaRix_Rev1_Dev_3_detailNumber = CytaRix_Rev1_Dev_3.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
 
 
 
-            var t01 = l01 == E1_100_Site_Exterior_Electrical_p;
-            var t02 = l02 == E1_100_Unit_Vertical_Electrical_;
-            var t03 = l03 == E0_xx_15_745_Elec_Distr_p;
-            var t04 = l04 == CytaRix_Rev1_Dev_3__;
+            var t01 = l01 == E1_100_Site_Exterior_Electrical_detailNumber;
+            var t02 = l02 == E1_100_Unit_Vertical_Electrical_detailNumber;
+            var t03 = l03 == E0_xx_15_745_Elec_Distr_detailNumber;
+            var t04 = l04 == CytaRix_Rev1_Dev_3_detailNumber;
 
 
-            var _result_ = t01 && t02 && t03 && t04;
-            revitUnitTestExecuter.assertIsTrue(_result_);
+            var result = t01 && t02 && t03 && t04;
+            revitUnitTestExecuter.assertIsTrue(result);
         }
 
         [revitUnitTestMethod]
@@ -679,21 +679,21 @@ namespace ViewRenumbering.revitCommands
             StaticRefs.updateDetailNumberRecursive(doc, CytaRix_Rev1_Dev_, sheet, simulateNewViewDetailName);
             simuTransaction.Commit();
 
-            var CytaRix_Rev1_Dev_s = CytaRix_Rev1_Dev_.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CytaRix_Rev1_Dev_1_ = CytaRix_Rev1_Dev_1.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var CytaRix_Rev1_Dev_3_ = CytaRix_Rev1_Dev_3.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var _103C2_10A_Fire_Protection_SPK_Layout = _103C2_10A_Fire_Protection_SPK_Layoutpdf.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CytaRix_Rev1_Dev_detailNumber = CytaRix_Rev1_Dev_.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CytaRix_Rev1_Dev_1_detailNumber = CytaRix_Rev1_Dev_1.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var CytaRix_Rev1_Dev_3_detailNumber = CytaRix_Rev1_Dev_3.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var _103C2_10A_Fire_Protection_SPK_Layoutpdf_detailNumber = _103C2_10A_Fire_Protection_SPK_Layoutpdf.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
 
 
 
-            var t01 = l01 == CytaRix_Rev1_Dev_s;
-            var t02 = l02 == CytaRix_Rev1_Dev_1_;
-            var tG03 = l03 == CytaRix_Rev1_Dev_3_;
-            var t04 = l04 == _103C2_10A_Fire_Protection_SPK_Layout;
+            var t01 = l01 == CytaRix_Rev1_Dev_detailNumber;
+            var t02 = l02 == CytaRix_Rev1_Dev_1_detailNumber;
+            var t03 = l03 == CytaRix_Rev1_Dev_3_detailNumber;
+            var t04 = l04 == _103C2_10A_Fire_Protection_SPK_Layoutpdf_detailNumber;
 
 
-            var _result_ = t01 && t02 && tG03 && t04;
-            revitUnitTestExecuter.assertIsTrue(_result_);
+            var result = t01 && t02 && t03 && t04;
+            revitUnitTestExecuter.assertIsTrue(result);
         }
 
 
@@ -735,21 +735,21 @@ namespace ViewRenumbering.revitCommands
             StaticRefs.updateDetailNumberRecursive(doc, E0_xx_15_743, sheet, simulateNewViewDetailName);
             simuTransaction.Commit();
 
-            var E0_xx_15_743_p = E0_xx_15_743.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var E0_xx_15_744_s = E0_xx_15_744.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var E0_xx_15_745_LP_Elec_ = E0_xx_15_745_LP_Elec.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
-            var E0_xx_15_746_CS2_ = E0_xx_15_746_CS2.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var E0_xx_15_743_detailNumber = E0_xx_15_743.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var E0_xx_15_744_detailNumber = E0_xx_15_744.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var E0_xx_15_745_LP_Elec_detailNumber = E0_xx_15_745_LP_Elec.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
+            var E0_xx_15_746_CS2_detailNumber = E0_xx_15_746_CS2.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.VIEWPORT_DETAIL_NUMBER).AsString();
 
 
 
-            var t01 = l01 == E0_xx_15_743_p;
-            var t02 = l02 == E0_xx_15_744_s;
-            var tG03 = l03 == E0_xx_15_745_LP_Elec_;
-            var t04 = l04 == E0_xx_15_746_CS2_;
+            var t01 = l01 == E0_xx_15_743_detailNumber;
+            var t02 = l02 == E0_xx_15_744_detailNumber;
+            var t03 = l03 == E0_xx_15_745_LP_Elec_detailNumber;
+            var t04 = l04 == E0_xx_15_746_CS2_detailNumber;
 
 
-            var _result_ = t01 && t02 && tG03 && t04;
-            revitUnitTestExecuter.assertIsTrue(_result_);
+            var result = t01 && t02 && t03 && t04;
+            revitUnitTestExecuter.assertIsTrue(result);
         }
 
 
