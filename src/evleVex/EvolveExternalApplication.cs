@@ -279,7 +279,7 @@ namespace evleVex
                 this.wfAutoMeasure = new WinFormAutoMeasurement();
                 // The application name combines add-in and host details, for example "MyAddin |
                 // Revit 2022 | 22.1.0".
-                var mConfig = new MeasurementConfiguration(gaAppId, AppName + " | " + revitVersion, AppVersion.ToString());
+                var mConfig = new MeasurementConfiguration(gaAppId, AppName + " | " + revitVersion, AppVersion);
                 // Usage is sampled every five seconds.
                 var trackingInterval = new TimeSpan(0, 0, 5);
                 mConfig.AnonymizeIp = false;

@@ -320,9 +320,9 @@ namespace evleVex
 
         /// <summary>
         /// A value of -1 means no analysis result schema is registered yet. paintGeometryAVF resets
-        /// it to -1 when the current field manager does not know it. new int() starts it at 0.
+        /// it to -1 when the current field manager does not know it. It starts at 0.
         /// </summary>
-        public static int schemaId = new int();
+        public static int schemaId = 0;
 
         #region methods
 
@@ -701,8 +701,7 @@ namespace evleVex
         /// <returns></returns>
         public static bool doesStringHaveAnyAlphanumChars(string stringToCheck)
         {
-            string alphaNumericString = stringToCheck;
-            foreach (char c in alphaNumericString)
+            foreach (char c in stringToCheck)
             {
                 // Only ASCII letters and digits count here, unlike the Char.IsLetter checks
                 // elsewhere.
@@ -754,7 +753,7 @@ namespace evleVex
                 // "ZZ" becomes "AAA".
                 for (int i = alphabet.Count - 1; i >= 0; i--)
                 {
-                    if ((char)alphabet[i] != 'Z')
+                    if (alphabet[i] != 'Z')
                     {
                         alphabet[i]++;
                         break;
@@ -1348,7 +1347,6 @@ namespace evleVex
             List<Element> allElementsInBb =
                 new FilteredElementCollector(doc)
                 .WherePasses(filter)
-                .ToList()
                 .ToList()
                 .Where(x => !(x is ModelCurve)).ToList();
 

@@ -86,7 +86,7 @@ namespace ViewRenumbering.revitCommands
 
           // Pipes that are not demolished in that phase are skipped and counted neither as hashed
           // nor as failed.
-          LocationCurve locCurve = (p as Element).Location as LocationCurve;
+          LocationCurve locCurve = p.Location as LocationCurve;
           Line curveLine = locCurve.Curve as Line;
           Line lineBoundingBox = Line.CreateBound(curveLine.GetEndPoint(0), curveLine.GetEndPoint(1));
           
