@@ -2039,9 +2039,9 @@ namespace evleVex
             {
                 if (i < 4)
                 {
-                    // TaskDialog command link ids start at 1001, so result 1001 + i maps back to
-                    // choices[i]. Only the first four choices can be shown.
-                    choicePopup.AddCommandLink((TaskDialogCommandLinkId)(1001 + i), choices[i]);
+                    // Command link ids count up from CommandLink1, so result CommandLink1 + i maps
+                    // back to choices[i]. Only the first four choices can be shown.
+                    choicePopup.AddCommandLink(TaskDialogCommandLinkId.CommandLink1 + i, choices[i]);
                 }
                 else
                 {
@@ -2053,7 +2053,7 @@ namespace evleVex
             // A cancelled dialog or no choice matches none of the ids and gives null.
             for (int i = 0; i < 4; i++)
             {
-                if ((int)chosenValReturn == (1001 + i))
+                if (chosenValReturn == TaskDialogResult.CommandLink1 + i)
                 {
                     return choices[i];
                 }

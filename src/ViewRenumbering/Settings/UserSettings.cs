@@ -18,8 +18,8 @@ namespace ViewRenumbering.Settings
         {
             Path = path;
             DoNotAskAboutUpdatesFor30Days = false;
-            // Equals DateTime.MinValue, so the last update check reads as long past.
-            DateOfLastUpdateCheck = new DateTime(1,1,1);
+            // The last update check reads as long past.
+            DateOfLastUpdateCheck = DateTime.MinValue;
         }
         /// <summary>
         /// Path stays null until set.

@@ -69,7 +69,7 @@ namespace ViewRenumbering.revitCommands
       
       string newStartingDetailNum = uiWindowViewModel.NewStartingDetailNumber;
       List<View> viewsInOrderToBeRenumbered;
-      if (uiWindowViewModel.SelectedOption == "Use Current Order")
+      if (uiWindowViewModel.SelectedOption == StaticRefs.ViewOrderingMethod_alphaNum)
       {
         // Alphanumeric ordering keeps "2" before "10", which a plain string sort would reverse.
         viewsInOrderToBeRenumbered = viewsOnSheetThatCanBeRenumbered

@@ -46,7 +46,7 @@ namespace ViewRenumbering.userControls
         /// <summary>
         /// Two fixed choices. SelectedOption stays null until one is picked.
         /// </summary>
-        public List<string> Options { get; internal set; } = new List<string> { "Use Current Order", "Select New Order" };
+        public List<string> Options { get; internal set; } = new List<string> { StaticRefs.ViewOrderingMethod_alphaNum, StaticRefs.ViewOrderingMethod_custom };
         public string SelectedOption { get; set; }
 
         public uiWindow_renmuberAllViewsUI_viewModel(string title, ViewSheet sheetWithViewsToRenumber)
